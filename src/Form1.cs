@@ -161,6 +161,7 @@ namespace kSytle_View
 			this.Controls.Add(this.b_odswiez);
 			this.Controls.Add(this.tb_sciezka);
 			this.Name = "Form1";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Text = "kStyle Viewer v. 0.0.2.0 by EvdaVik http://kstyle-viewer.example";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
 			((System.ComponentModel.ISupportInitialize)(this.widok)).EndInit();
