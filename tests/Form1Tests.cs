@@ -43,13 +43,23 @@ namespace kSytle_View.Tests
 			Directory.Delete(katalog_testu, true);
 		}
 
-		private Form1 Otworz()
+		private Form1 Utworz()
 		{
 			Form1 okno = new Form1();
 			okna.Add(okno);
+			return okno;
+		}
+
+		private static Form1 Pokaz(Form1 okno)
+		{
 			okno.Show();
 			Application.DoEvents();
 			return okno;
+		}
+
+		private Form1 Otworz()
+		{
+			return Pokaz(Utworz());
 		}
 
 		private static T Znajdz<T>(Form1 okno, string nazwa) where T : Control
@@ -94,11 +104,9 @@ namespace kSytle_View.Tests
 		public void Start_WczytujeFolderPolozenieIRozmiar()
 		{
 			File.WriteAllLines(plik_konf, new[] { "dir = style", "xy = 300;200", "wh = 600;420" });
-			Form1 okno = new Form1();
-			okna.Add(okno);
+			Form1 okno = Utworz();
 			Assert.Equal(new Size(600, 420), okno.Size);
-			okno.Show();
-			Application.DoEvents();
+			Pokaz(okno);
 			Assert.Equal(new Point(300, 200), okno.Location);
 			Assert.Equal("style", Znajdz<TextBox>(okno, "tb_sciezka").Text);
 			Assert.Equal(new[] { "a.css", "b.CSS" }, Style(okno));
@@ -108,8 +116,7 @@ namespace kSytle_View.Tests
 		public void Start_LiniaBezRownaKonczyWczytywanie_BrakPlikuDajePustaListe()
 		{
 			File.WriteAllLines(plik_konf, new[] { "xy = 300;200", "bez znaku", "dir = style" });
-			Form1 okno = new Form1();
-			okna.Add(okno);
+			Form1 okno = Utworz();
 			Assert.Equal(new Point(300, 200), okno.Location);
 			Assert.Equal("", Znajdz<TextBox>(okno, "tb_sciezka").Text);
 			Assert.Empty(Style(okno));
