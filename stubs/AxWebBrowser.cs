@@ -1,7 +1,6 @@
 // Stand-in for AxSHDocVw.AxWebBrowser, the wrapper of Internet Explorer's WebBrowser ActiveX control,
 // which Mono cannot host: it has no COM/ActiveX. It renders no HTML. It keeps the address it was last
 // sent to and shows the text of that page, so that each page it loads can be seen.
-using System;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
