@@ -182,9 +182,10 @@ namespace kSytle_View
 
 		private void WczytajKonfiguracje()
 		{
+			StreamReader sr=null;
 			try
 			{
-				StreamReader sr=new StreamReader(plik_konf);
+				sr=new StreamReader(plik_konf);
 				string temp, nazwa;
 				while((temp=sr.ReadLine())!=null)
 				{
@@ -216,6 +217,8 @@ namespace kSytle_View
 				WczytajStyle2();
 			}
 			catch{}
+			// Closes the file also when a line ends loading, so that saving on close can write it.
+			finally{if(sr!=null) sr.Close();}
 		}
 
 		/// <summary>
@@ -379,11 +382,10 @@ namespace kSytle_View
 			try { sw=new StreamWriter("c:\\kStyleViewer_example.html"); }
 			catch {return;}
 			
-			// Expects a non-empty folder path in the text box. A separator is added only when
-			// missing, so "C:\themes" and "a.css" give "C:\themes\a.css", and "C:\themes\" is left
-			// as is.
+			// A separator is added only when missing, so "C:\themes" and "a.css" give
+			// "C:\themes\a.css", and "C:\themes\" is left as is. An empty text box links "a.css" alone.
 			sciezka_css=tb_sciezka.Text;
-			if(sciezka_css[sciezka_css.Length-1]!='\\'
+			if(sciezka_css.Length>0 && sciezka_css[sciezka_css.Length-1]!='\\'
 				&& sciezka_css[sciezka_css.Length-1]!='/' )
 				sciezka_css+='\\';
 

@@ -187,6 +187,7 @@ namespace kSytle_View.Tests
 		[InlineData("style", "style\\a.css")]
 		[InlineData("style\\", "style\\a.css")]
 		[InlineData("style/", "style/a.css")]
+		[InlineData("", "a.css")]
 		public void Wybor_SeparatorDodanyTylkoGdyBrak(string katalog, string link)
 		{
 			Form1 okno = Otworz();
