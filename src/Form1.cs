@@ -214,7 +214,7 @@ namespace kSytle_View
 				sr.Close();
 				// Lists styles only after every line has been read, using the folder that "dir"
 				// put into the text box.
-				WczytajStyle2();
+				WczytajStyle();
 			}
 			catch{}
 			// Closes the file also when a line ends loading, so that saving on close can write it.
@@ -415,10 +415,10 @@ namespace kSytle_View
 		/// </summary>
 		private void b_odswiez_Click(object sender, System.EventArgs e)
 		{
-			WczytajStyle2();
+			WczytajStyle();
 		}
 
-		private void WczytajStyle2()
+		private void WczytajStyle()
 		{
 			// Clearing comes first, so a missing or invalid folder leaves the list empty.
 			lb_style.Items.Clear();
@@ -466,7 +466,7 @@ namespace kSytle_View
 			{
 				tb_sciezka.Text=fbd.SelectedPath;
 				katalog_bierzacy=fbd.SelectedPath;
-				WczytajStyle2();
+				WczytajStyle();
 			}
 		}
 	}
