@@ -211,13 +211,12 @@ namespace kSytle_View
 							break;
 					}
 				}
-				sr.Close();
 				// Lists styles only after every line has been read, using the folder that "dir"
 				// put into the text box.
 				WczytajStyle();
 			}
 			catch{}
-			// Closes the file also when a line ends loading, so that saving on close can write it.
+			// Closes the file however loading ends, so that saving on close can write it.
 			finally{if(sr!=null) sr.Close();}
 		}
 
